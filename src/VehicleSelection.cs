@@ -244,9 +244,8 @@ public class VehicleSelection : MonoBehaviour
 
 	void unlockFunction()
 	{
-		// The score must exceed the price. With a price of 500, a score of 500 fails and 600
-		// leaves 100.
-		if(_currentID == 1 && PlayerPrefs.GetInt("totalScore") > bus2Price)
+		// The score must reach the price. With a price of 500, a score of 500 buys and leaves 0.
+		if(_currentID == 1 && PlayerPrefs.GetInt("totalScore") >= bus2Price)
 		{
 			Debug.Log("Unlocked");
 			PlayerPrefs.SetInt("totalScore",(PlayerPrefs.GetInt("totalScore") - bus2Price));
@@ -265,7 +264,7 @@ public class VehicleSelection : MonoBehaviour
 			isBusLocked = true;
 		}
 
-		if(_currentID == 2 && PlayerPrefs.GetInt("totalScore") > bus3Price)
+		if(_currentID == 2 && PlayerPrefs.GetInt("totalScore") >= bus3Price)
 		{
 			Debug.Log("Unlocked2");
 			PlayerPrefs.SetInt("totalScore",(PlayerPrefs.GetInt("totalScore") - bus3Price));
