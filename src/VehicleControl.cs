@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class VehicleControl : MonoBehaviour {
+
+	public void BrakeCar()
+	{
+		GetComponent<Rigidbody>().velocity = Vector3.zero;
+	}
+}
