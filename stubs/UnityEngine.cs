@@ -136,7 +136,7 @@ namespace UnityEngine
 
 	public enum KeyCode { Escape, LeftArrow, RightArrow }
 
-	public enum TouchPhase { Began, Moved, Ended }
+	public enum TouchPhase { Began, Ended }
 
 	public struct Touch { public Vector2 position; public TouchPhase phase; }
 
@@ -288,14 +288,18 @@ namespace UnityEngine
 			Send("LateUpdate");
 			GUI.drawn.Clear();
 			Send("OnGUI");
+			shown = null;
 			var camera = GameObject.FindWithTag("MainCamera");
-			var image = new RenderTexture { name = "camera" };
-			foreach (var script in camera == null ? new MonoBehaviour[0] : Scripts(new[] { camera }))
+			if (camera != null)
 			{
-				var destination = new RenderTexture();
-				if (started.Contains(script) && Call(script, "OnRenderImage", image, destination)) image = destination;
+				var image = new RenderTexture { name = "camera" };
+				foreach (var script in Scripts(new[] { camera }).Where(started.Contains))
+				{
+					var destination = new RenderTexture();
+					if (Call(script, "OnRenderImage", image, destination)) image = destination;
+				}
+				shown = image.name;
 			}
-			shown = camera == null ? null : image.name;
 			Input.touches.Clear();
 			Input.keys.Clear();
 			if (Application.requested < 0) return false;
