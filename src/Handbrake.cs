@@ -18,7 +18,7 @@ public class Handbrake : MonoBehaviour
 
     void OnGUI()
     {
-        if (!ManagerScript.isGamePuased && !ManagerScript.isGameOver)
+        if (!ManagerScript.isGamePaused && !ManagerScript.isGameOver)
         { 
          GUI.DrawTexture(BrakeRect, Handbrakes);
         }

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class ManagerScript : MonoBehaviour {
 
-	public static bool isGamePuased;
+	public static bool isGamePaused;
 	public static bool isGameOver;
 	public static bool isStop;
 	public GameObject diaSuccess;
@@ -10,7 +10,7 @@ public class ManagerScript : MonoBehaviour {
 
 	void Start () {
 		// The flags are static, so they outlive a scene: each level starts them afresh.
-		isGamePuased = false;
+		isGamePaused = false;
 		isGameOver = false;
 		isStop = false;
 	}

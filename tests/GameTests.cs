@@ -228,10 +228,10 @@ public class GameTests
 		body.velocity = new Vector3(0, 0, 5);
 		Touch(600, 10, TouchPhase.Ended);
 		Assert.Equal(0, body.velocity.z);
-		ManagerScript.isGamePuased = true;
+		ManagerScript.isGamePaused = true;
 		Program.Play();
 		Assert.Empty(GUI.drawn);
-		ManagerScript.isGamePuased = false;
+		ManagerScript.isGamePaused = false;
 		ManagerScript.isGameOver = true;
 		Program.Play();
 		Assert.Empty(GUI.drawn);
