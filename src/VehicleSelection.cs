@@ -58,14 +58,14 @@ public class VehicleSelection : MonoBehaviour
 		}
 		else
 		{
-			StartCoroutine(ShowAdTpsy());
+			StartCoroutine(ShowAdTapsy());
 			PlayerPrefs.SetInt("GameOver", 0);
 		}
 	}
 	/// <summary>
 	/// Polls once per frame and keeps waiting for as long as no interstitial becomes ready.
 	/// </summary>
-	private IEnumerator ShowAdTpsy()
+	private IEnumerator ShowAdTapsy()
 	{
 		while(AdTapsy.IsInterstitialReadyToShow() == false)
 		{
