@@ -28,13 +28,13 @@ public class Handbrake : MonoBehaviour
 
         for (int i = 0; i < Input.touchCount; i++)
         {
-            Touch touches = Input.GetTouch(i);
+            Touch touch = Input.GetTouch(i);
             // Touch positions start at the bottom-left but GUI rects start at the top-left, so y
             // is flipped before hit-testing.
-            Vector3 touchStart = new Vector3(touches.position.x, Screen.height - touches.position.y);
-            if (touches.phase == TouchPhase.Began)
+            Vector3 touchPoint = new Vector3(touch.position.x, Screen.height - touch.position.y);
+            if (touch.phase == TouchPhase.Began)
             {
-                if (BrakeRect.Contains(touchStart))
+                if (BrakeRect.Contains(touchPoint))
                 {
                     Vc.BrakeCar();
                 }
@@ -42,9 +42,9 @@ public class Handbrake : MonoBehaviour
             }
             // A touch ending on the button also brakes, so a finger that slides onto it still
             // counts.
-            if (touches.phase == TouchPhase.Ended)
+            if (touch.phase == TouchPhase.Ended)
             {
-                if (BrakeRect.Contains(touchStart))
+                if (BrakeRect.Contains(touchPoint))
                 {
                     Vc.BrakeCar();
                 }
