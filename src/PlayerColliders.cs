@@ -42,10 +42,9 @@ public class PlayerColliders : MonoBehaviour {
  		    
 
 
-        Vector3 forward2 = transform.TransformDirection(Vector3.up);
          
         // Ray starts one unit above the car and points up; hitting Terrain there means flipped.
-        if (Physics.Raycast(transform.position + transform.up, forward2, out hit, 2f)) //for checking upward collider
+        if (Physics.Raycast(transform.position + transform.up, transform.TransformDirection(Vector3.up), out hit, 2f)) //for checking upward collider
         {
             Debug.Log (hit.collider.name);
             if ( hit.collider.name == "Terrain")
@@ -147,7 +146,7 @@ public class PlayerColliders : MonoBehaviour {
             foreach (GameObject passenger2 in passengers)
             {
 				// Boarded passengers reappear at the first target, then walk toward the second.
-				passenger2.transform.position = new Vector3(passengerTarget.transform.position.x,passengerTarget.transform.position.y,passengerTarget.transform.position.z);
+				passenger2.transform.position = passengerTarget.transform.position;
                 passenger2.SetActive(true);
             }
             GameObject.FindWithTag("MainCamera").GetComponent<ManagerScript>().Stop();
