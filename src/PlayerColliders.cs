@@ -74,19 +74,19 @@ public class PlayerColliders : MonoBehaviour {
             {
 
                 // Passengers walk to the first target at a fixed 2 units per second.
-                foreach (GameObject passenger2 in passengers) { 
-                    passenger2.transform.animation.Play("walk");
-			passenger2.transform.position = Vector3.MoveTowards(passenger2.transform.position,passengerTarget.transform.position ,2 *Time.deltaTime);
+                foreach (GameObject passengerObject in passengers) { 
+                    passengerObject.transform.animation.Play("walk");
+			passengerObject.transform.position = Vector3.MoveTowards(passengerObject.transform.position,passengerTarget.transform.position ,2 *Time.deltaTime);
                 }
             }
             if (isParking2)
             {
 
-                foreach (GameObject passenger2 in passengers)
+                foreach (GameObject passengerObject in passengers)
                     {
-                        passenger2.transform.animation.Play("walk");
+                        passengerObject.transform.animation.Play("walk");
                      // At the drop-off each passenger uses its own CharacterMoving speed.
-                     passenger2.transform.position = Vector3.MoveTowards(passenger2.transform.position,passengerTarget2.transform.position ,passenger2.GetComponent<CharacterMoving>().speed*Time.deltaTime);
+                     passengerObject.transform.position = Vector3.MoveTowards(passengerObject.transform.position,passengerTarget2.transform.position ,passengerObject.GetComponent<CharacterMoving>().speed*Time.deltaTime);
                 }
             }
         }
@@ -118,7 +118,7 @@ public class PlayerColliders : MonoBehaviour {
             
             
             // Adds one per passenger: three passengers raise the count by three.
-            foreach (GameObject passenger2 in passengers) {
+            foreach (GameObject passengerObject in passengers) {
 
                 passenger++;
                 passnger.text = "Passengers " +passenger;
@@ -143,15 +143,15 @@ public class PlayerColliders : MonoBehaviour {
             isParking2 = true;
             isParking = false;
             parkingCircle2.SetActive(false);
-            foreach (GameObject passenger2 in passengers)
+            foreach (GameObject passengerObject in passengers)
             {
 				// Boarded passengers reappear at the first target, then walk toward the second.
-				passenger2.transform.position = passengerTarget.transform.position;
-                passenger2.SetActive(true);
+				passengerObject.transform.position = passengerTarget.transform.position;
+                passengerObject.SetActive(true);
             }
             GameObject.FindWithTag("MainCamera").GetComponent<ManagerScript>().Stop();
             
-            foreach (GameObject passenger2 in passengers)
+            foreach (GameObject passengerObject in passengers)
             {
 
                 
