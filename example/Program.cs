@@ -1,4 +1,4 @@
-// The start: plays the engine's part for the scripts in src/. It builds each scene's objects, reads the player's
+// Plays the engine's part for the scripts in src/. It builds each scene's objects, reads the player's
 // input from standard input, one command a line, plays a frame after each and prints what the scene then holds.
 using System;
 using System.Globalization;
